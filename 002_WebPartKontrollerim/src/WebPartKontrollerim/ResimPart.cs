@@ -60,7 +60,7 @@ namespace WebPartKontrollerim
 
             //images klasoründeki resimleri getir
             var fizikiKlasor = HttpContext.Current.Request.PhysicalPath;
-            fizikiKlasor = fizikiKlasor.Substring(0, fizikiKlasor.LastIndexOf('\\'));
+            fizikiKlasor = fizikiKlasor.Substring(0, fizikiKlasor.LastIndexOf(Path.DirectorySeparatorChar));
 
             //rasgele şeçilen resimlerin sırası
             var sira = 0;
@@ -138,7 +138,7 @@ namespace WebPartKontrollerim
 
         private FileInfo[] DosyalariAl(string fizikiKlasor)
         {
-            var di = new DirectoryInfo(fizikiKlasor + "\\images\\" + Kategori.ToString() + "\\small\\");
+            var di = new DirectoryInfo(Path.Combine(fizikiKlasor, "images", Kategori.ToString(), "small"));
             var files = di.GetFiles();
             return files;
         }
