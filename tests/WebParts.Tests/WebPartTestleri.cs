@@ -55,6 +55,7 @@ namespace WebParts.Tests
             var part = new BizimRssPart { RssAdresi = feed };
 
             Assert.Equal("<a href='http://a/1'>Bir</a></br><a href='http://a/2'>İki</a></br>", Ciz(part));
+            File.WriteAllText(feed, ""); //okuyucu açık kaldıysa paylaşım ihlali
         }
 
         [Fact]

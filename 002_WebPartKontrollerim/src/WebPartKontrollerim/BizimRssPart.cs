@@ -60,7 +60,8 @@ namespace WebPartKontrollerim
                     xmlReader = XmlReader.Create(RssAdresi);
 
                     DataSet ds = new DataSet();
-                    ds.ReadXml(xmlReader);
+                    using (xmlReader)
+                        ds.ReadXml(xmlReader);
                     #endregion
                     #region feedleri döngüye sok sırayla ekrana bas
                     foreach (DataRow row in ds.Tables["item"].Rows)
