@@ -45,7 +45,7 @@ namespace WebParts.Tests
         }
 
         [Fact]
-        public void BizimRssPart_FeeddekiOgeleriSirayalaBaglantiYapar()
+        public void BizimRssPart_FeeddekiOgeleriSiraylaBaglantiYapar()
         {
             var feed = Path.Combine(_klasor, "feed.xml");
             File.WriteAllText(feed, "<rss version='2.0'><channel><title>k</title>"
