@@ -50,11 +50,13 @@ namespace WebParts.Tests
             var feed = Path.Combine(_klasor, "feed.xml");
             File.WriteAllText(feed, "<rss version='2.0'><channel><title>k</title>"
                 + "<item><title>Bir</title><link>http://a/1</link></item>"
-                + "<item><title>İki</title><link>http://a/2</link></item></channel></rss>");
+                + "<item><title>İki</title><link>http://a/2</link></item>"
+                + "<item><title>Fiyat &lt; 100 TL &amp; kargo</title><link>http://a/3?sayfa=1&amp;sira=2</link></item></channel></rss>");
 
             var part = new BizimRssPart { RssAdresi = feed };
 
-            Assert.Equal("<a href='http://a/1'>Bir</a></br><a href='http://a/2'>İki</a></br>", Ciz(part));
+            Assert.Equal("<a href='http://a/1'>Bir</a></br><a href='http://a/2'>İki</a></br>"
+                + "<a href='http://a/3?sayfa=1&amp;sira=2'>Fiyat &lt; 100 TL &amp; kargo</a></br>", Ciz(part));
             File.WriteAllText(feed, ""); //okuyucu açık kaldıysa paylaşım ihlali
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
@@ -68,8 +69,11 @@ namespace WebPartKontrollerim
                     {
                         var title = row["title"].ToString();
                         var link = row["link"].ToString();
+                        Uri adres; //yalnız http(s) bağlantılar, javascript: gibileri açılmaz
+                        if (!Uri.TryCreate(link, UriKind.Absolute, out adres) || (adres.Scheme != Uri.UriSchemeHttp && adres.Scheme != Uri.UriSchemeHttps))
+                            link = "#";
 
-                        var cell = string.Format("<a href='{0}'>{1}</a></br>", link, title);
+                        var cell = string.Format("<a href='{0}'>{1}</a></br>", HttpUtility.HtmlAttributeEncode(link), HttpUtility.HtmlEncode(title));
                         writer.Write(cell);
                     }
                     #endregion
