@@ -53,10 +53,10 @@ namespace WebPartKontrollerim
         {
             //resimlerin yerini bilmiyor uygulama webte çalışıyor
             //o nedenle sanal adreslere ihtiyacı var
-            var Adres = HttpContext.Current.Request.Url.ToString();
-            Adres = Adres.Substring(0, Adres.LastIndexOf('/'));
+            var adres = HttpContext.Current.Request.Url.ToString();
+            adres = adres.Substring(0, adres.LastIndexOf('/'));
 
-            var sanalResimAdresi = Adres + "/images/" + Kategori.ToString();
+            var sanalResimAdresi = adres + "/images/" + Kategori.ToString();
 
             //images klasoründeki resimleri getir
             var fizikiKlasor = HttpContext.Current.Request.PhysicalPath;
@@ -74,7 +74,7 @@ namespace WebPartKontrollerim
 
                 #endregion
 
-                var sb = new Table();
+                var tablo = new Table();
 
                     if (CizimYonu == Yon.DikeyYon)
                     {
@@ -86,7 +86,7 @@ namespace WebPartKontrollerim
                             sira = rast.Next(0, files.Length);
                             var hucre = HucreOlustur(sanalResimAdresi, sira, files);
                             row.Cells.Add(hucre);
-                            sb.Rows.Add(row);
+                            tablo.Rows.Add(row);
                         }
 
                         #endregion
@@ -105,7 +105,7 @@ namespace WebPartKontrollerim
                         }
 
                         #region hepsi bir satıra eklendi
-                        sb.Rows.Add(row);
+                        tablo.Rows.Add(row);
                         #endregion
                         #endregion
                     }
@@ -113,7 +113,7 @@ namespace WebPartKontrollerim
 
                 
                 #region kontrolleri ekranda göster
-                Controls.Add(sb);
+                Controls.Add(tablo);
                 #endregion
             }
             catch
@@ -130,17 +130,14 @@ namespace WebPartKontrollerim
             var buyukResimYolu = sanalResimAdresi + "/big/" + resimDosyalari[siraNo].Name;
 
             var cell = new TableCell();
-            var txt = string.Format("<a href='{0}' target='_blank'><img src='{1}'/></a>", buyukResimYolu, kucukResimYolu);
-            
-            cell.Text = txt;
+            cell.Text = string.Format("<a href='{0}' target='_blank'><img src='{1}'/></a>", buyukResimYolu, kucukResimYolu);
             return cell;
         }
 
         private FileInfo[] DosyalariAl(string fizikiKlasor)
         {
             var di = new DirectoryInfo(Path.Combine(fizikiKlasor, "images", Kategori.ToString(), "small"));
-            var files = di.GetFiles();
-            return files;
+            return di.GetFiles();
         }
         #region webverb property for scripting
         private WebPartVerb vrbYatay;
@@ -161,7 +158,7 @@ namespace WebPartKontrollerim
 
 
                     var verbs = new WebPartVerb[] { vrbDikey, vrbYatay };
-                    verbCollection = new WebPartVerbCollection((System.Collections.ICollection)verbs);
+                    verbCollection = new WebPartVerbCollection(verbs);
                 }
 
 
