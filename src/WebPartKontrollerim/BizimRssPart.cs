@@ -57,8 +57,7 @@ namespace WebPartKontrollerim
                 try
                 {
                     #region veriyi xml path'den çek
-                    XmlReader xmlReader;
-                    xmlReader = XmlReader.Create(RssAdresi);
+                    var xmlReader = XmlReader.Create(RssAdresi);
 
                     DataSet ds = new DataSet();
                     using (xmlReader)
@@ -73,8 +72,7 @@ namespace WebPartKontrollerim
                         if (!Uri.TryCreate(link, UriKind.Absolute, out adres) || (adres.Scheme != Uri.UriSchemeHttp && adres.Scheme != Uri.UriSchemeHttps))
                             link = "#";
 
-                        var cell = string.Format("<a href='{0}'>{1}</a></br>", HttpUtility.HtmlAttributeEncode(link), HttpUtility.HtmlEncode(title));
-                        writer.Write(cell);
+                        writer.Write(string.Format("<a href='{0}'>{1}</a></br>", HttpUtility.HtmlAttributeEncode(link), HttpUtility.HtmlEncode(title)));
                     }
                     #endregion
                 }
